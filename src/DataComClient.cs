@@ -7,6 +7,8 @@ using System.Net;
 using System.Runtime.Serialization.Json;
 using System.Text;
 
+using CMS.SettingsProvider;
+
 namespace CMS.DataCom
 {
     /// <summary>
@@ -18,6 +20,8 @@ namespace CMS.DataCom
         #region "Private Constants"
 
         private const string REST_API_BASE_URL = "https://www.jigsaw.com/rest/";
+
+        private const string REST_API_URL_KEY = "CMSDataComApiUrl";
         #endregion
 
         #region "Private Fields"
@@ -311,7 +315,8 @@ namespace CMS.DataCom
         private T GetResource<T>(HttpResourceUri resourceUri) where T : class
         {
             // Set the mandatory attributes
-            resourceUri.BaseUri = REST_API_BASE_URL;
+            var baseUrl = SettingsHelper.AppSettings[REST_API_URL_KEY];
+            resourceUri.BaseUri = string.IsNullOrEmpty(baseUrl) ? REST_API_BASE_URL : baseUrl;
             resourceUri.Token = mToken;
             var resource = mResourceProvider.GetResource(resourceUri.ToString());
 
