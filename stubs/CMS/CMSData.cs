@@ -1,4 +1,5 @@
 // Plain stand-in for the host CMS: the in-memory store of the stand-in, seeded from cms-data.xml.
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
@@ -36,6 +37,18 @@ namespace CMS
         }).ToList();
 
         public static readonly List<UserInfo> Users = Root.Elements("user").Select(x => new UserInfo { UserName = (string)x.Attribute("name") }).ToList();
+
+        /// <summary>
+        /// Adds a new object to its store and gives it the next ID; a stored object stays as it is.
+        /// </summary>
+        public static void Save<T>(List<T> store, T item, Action<int> setId)
+        {
+            if (!store.Contains(item))
+            {
+                store.Add(item);
+                setId(store.Count);
+            }
+        }
 
         public static readonly Dictionary<string, string> Settings = Root.Elements("setting").ToDictionary(x => (string)x.Attribute("key"), x => (string)x.Attribute("value"));
     }

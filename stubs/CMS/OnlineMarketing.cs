@@ -87,11 +87,7 @@ namespace CMS.OnlineMarketing
 
         public static void SetContactInfo(ContactInfo contact)
         {
-            if (!mContacts.Contains(contact))
-            {
-                mContacts.Add(contact);
-                contact.ContactID = mContacts.Count;
-            }
+            CMSData.Save(mContacts, contact, x => contact.ContactID = x);
         }
     }
 
@@ -104,11 +100,7 @@ namespace CMS.OnlineMarketing
 
         public static void SetAccountInfo(AccountInfo account)
         {
-            if (!mAccounts.Contains(account))
-            {
-                mAccounts.Add(account);
-                account.AccountID = mAccounts.Count;
-            }
+            CMSData.Save(mAccounts, account, x => account.AccountID = x);
         }
     }
 

@@ -134,11 +134,7 @@ namespace CMS.SiteProvider
     {
         public static void SetUserInfo(UserInfo user)
         {
-            if (!CMSData.Users.Contains(user))
-            {
-                user.UserID = CMSData.Users.Count + 1;
-                CMSData.Users.Add(user);
-            }
+            CMSData.Save(CMSData.Users, user, x => user.UserID = x);
         }
     }
 }

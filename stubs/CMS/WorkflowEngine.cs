@@ -31,11 +31,7 @@ namespace CMS.WorkflowEngine
 
         public static void SetWorkflowStepInfo(WorkflowStepInfo step)
         {
-            if (!mSteps.Contains(step))
-            {
-                mSteps.Add(step);
-                step.StepID = mSteps.Count;
-            }
+            CMSData.Save(mSteps, step, x => step.StepID = x);
         }
     }
 }
