@@ -255,7 +255,7 @@ namespace CMS.FormControls
         public bool ValidateData()
         {
             object value;
-            return FieldEditingControls.Values.All(x => TryConvert(x.Value, x.FieldInfo.DataType, out value));
+            return FieldEditingControls.Values.All(x => ValidationHelper.TryConvert(x.Value, mTypes[x.FieldInfo.DataType], out value));
         }
 
         /// <summary>
@@ -288,7 +288,7 @@ namespace CMS.FormControls
         protected virtual void SaveControlValue(string columnName, FormEngineUserControl userControl)
         {
             object value;
-            TryConvert(userControl.Value, FormInformation.GetFormField(columnName).DataType, out value);
+            ValidationHelper.TryConvert(userControl.Value, mTypes[FormInformation.GetFormField(columnName).DataType], out value);
             SetDataValue(columnName, value);
         }
 
@@ -307,25 +307,6 @@ namespace CMS.FormControls
             { FormFieldDataTypeEnum.DateTime, typeof(DateTime) },
             { FormFieldDataTypeEnum.Boolean, typeof(bool) }
         };
-
-        private static bool TryConvert(object value, FormFieldDataTypeEnum dataType, out object result)
-        {
-            result = null;
-            if (value == null || "".Equals(value))
-            {
-                return true;
-            }
-
-            try
-            {
-                result = Convert.ChangeType(value, mTypes[dataType], CultureInfo.InvariantCulture);
-                return true;
-            }
-            catch (Exception ex) when (ex is FormatException || ex is InvalidCastException || ex is OverflowException)
-            {
-                return false;
-            }
-        }
     }
 }
 

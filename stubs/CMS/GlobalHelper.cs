@@ -42,18 +42,34 @@ namespace CMS.GlobalHelper
     {
         public static T GetValue<T>(object value, T defaultValue)
         {
-            if (value == null || value == DBNull.Value || "".Equals(value) && typeof(T) != typeof(string))
+            object result;
+            if (value is T)
             {
-                return defaultValue;
+                return (T)value;
+            }
+
+            return TryConvert(value, typeof(T), out result) && result != null ? (T)result : defaultValue;
+        }
+
+        /// <summary>
+        /// Converts the value to the type; a missing or empty value converts to null.
+        /// </summary>
+        internal static bool TryConvert(object value, Type type, out object result)
+        {
+            result = null;
+            if (value == null || value == DBNull.Value || "".Equals(value))
+            {
+                return true;
             }
 
             try
             {
-                return (T)Convert.ChangeType(value, typeof(T), CultureInfo.InvariantCulture);
+                result = Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
+                return true;
             }
             catch (Exception ex) when (ex is FormatException || ex is InvalidCastException || ex is OverflowException)
             {
-                return defaultValue;
+                return false;
             }
         }
 
