@@ -15,9 +15,9 @@ using CMS.SiteProvider;
 namespace CMS.FormControls
 {
     /// <summary>
-    /// A control that edits the value of one form field.
+    /// A control that edits the value of one form field; it names its own child controls.
     /// </summary>
-    public abstract class FormEngineUserControl : Control
+    public abstract class FormEngineUserControl : Control, INamingContainer
     {
         public abstract object Value { get; set; }
 
@@ -56,15 +56,12 @@ namespace CMS.FormControls
         }
 
         /// <summary>
-        /// The code name of the selected state.
+        /// The code name of the state selected in the list.
         /// </summary>
-        public override object Value { get; set; }
-
-        protected override void OnPreRender(EventArgs e)
+        public override object Value
         {
-            base.OnPreRender(e);
-            var selected = States.Items.FindByValue(Convert.ToString(Value));
-            States.SelectedIndex = States.Items.IndexOf(selected);
+            get { return States.SelectedValue; }
+            set { States.SelectedIndex = States.Items.IndexOf(States.Items.FindByValue(Convert.ToString(value))); }
         }
     }
 
@@ -98,8 +95,8 @@ namespace CMS.FormControls
             get { return uniSelectorState.Value as string; }
             set
             {
-                uniSelectorState.Value = value;
                 ReloadData(true);
+                uniSelectorState.Value = value;
             }
         }
 
@@ -118,18 +115,21 @@ namespace CMS.FormControls
         }
 
         /// <summary>
-        /// Fills the state list with the states of the selected country.
+        /// Fills the state list with the states of the selected country, keeping the selected state.
         /// </summary>
         public void ReloadData(bool forceReload)
         {
             var country = CountryInfoProvider.GetCountryInfo(CountryName);
+            var state = uniSelectorState.Value;
             uniSelectorState.States.Items.Clear();
+            uniSelectorState.States.Items.Add(new ListItem("", ""));
             if (country != null)
             {
                 uniSelectorState.States.Items.AddRange(StateInfoProvider.GetCountryStates(country.CountryID).Select(x => new ListItem(x.StateDisplayName, x.StateName)).ToArray());
             }
 
-            plcStates.Visible = uniSelectorState.States.Items.Count > 0;
+            uniSelectorState.Value = state;
+            plcStates.Visible = uniSelectorState.States.Items.Count > 1;
         }
     }
 
@@ -216,9 +216,9 @@ namespace CMS.FormControls
     }
 
     /// <summary>
-    /// A form that edits a contact or an account by its form definition.
+    /// A form that edits a contact or an account by its form definition; it names its own child controls.
     /// </summary>
-    public class BasicForm : Panel
+    public class BasicForm : Panel, INamingContainer
     {
         protected Panel formPanel = new Panel { ID = "pnlForm" };
 
