@@ -129,10 +129,10 @@ namespace DataComService
             switch (segments[0])
             {
                 case "searchContact.json":
-                    return Search("contacts", "graveyardStatus", query, x => ContactView(x, user != null ? (string)user["username"] : null));
+                    return Search("contacts", "graveyardStatus", query, Known, x => ContactView(x, user != null ? (string)user["username"] : null));
 
                 case "searchCompany.json":
-                    return Search("companies", "graveyarded", query, x => x);
+                    return Search("companies", "graveyarded", query, x => x, x => x);
 
                 case "contacts":
                     if (user == null)
@@ -168,10 +168,10 @@ namespace DataComService
         }
 
         /// <summary>
-        /// Matches each filter parameter (case-insensitive, '|' between alternatives), leaves graveyarded records out
-        /// unless asked for, counts every match and returns the page asked for.
+        /// Matches each filter parameter against the record as the service knows it (case-insensitive, '|' between
+        /// alternatives), leaves graveyarded records out unless asked for, counts every match and returns the page asked for.
         /// </summary>
-        private JObject Search(string collection, string graveyardMember, NameValueCollection query, Func<JObject, JObject> view)
+        private JObject Search(string collection, string graveyardMember, NameValueCollection query, Func<JObject, JObject> known, Func<JObject, JObject> view)
         {
             var matches = Records(collection).Where(x => query["includeGraveyard"] == "true" || !((bool?)x[graveyardMember] ?? false));
             foreach (var key in query.AllKeys.Where(x => x != null && !mControlParameters.Contains(x)))
@@ -179,7 +179,7 @@ namespace DataComService
                 string member;
                 member = mRecordMembers.TryGetValue(key, out member) ? member : key;
                 var alternatives = query[key].Split('|');
-                matches = matches.Where(x => x[member] is JValue && alternatives.Any(a => string.Equals(((JValue)x[member]).ToString(CultureInfo.InvariantCulture), a, StringComparison.OrdinalIgnoreCase)));
+                matches = matches.Where(x => known(x)[member] is JValue value && alternatives.Any(a => string.Equals(value.ToString(CultureInfo.InvariantCulture), a, StringComparison.OrdinalIgnoreCase)));
             }
 
             var list = matches.ToList();
@@ -223,21 +223,31 @@ namespace DataComService
         }
 
         /// <summary>
+        /// The contact as the service knows it: one without a company name of its own is named by its company.
+        /// </summary>
+        private JObject Known(JObject contact)
+        {
+            var known = (JObject)contact.DeepClone();
+            if (string.IsNullOrEmpty((string)known["companyName"]) && known["companyId"] != null)
+            {
+                var company = Records("companies").FirstOrDefault(x => (long)x["companyId"] == (long)known["companyId"]);
+                known["companyName"] = company != null ? company["name"] : null;
+            }
+
+            return known;
+        }
+
+        /// <summary>
         /// The contact as the service shows it: owned or not for an owner; for the token alone, named by its company.
         /// </summary>
         private JObject ContactView(JObject contact, string owner)
         {
-            var view = (JObject)contact.DeepClone();
+            var view = owner != null ? (JObject)contact.DeepClone() : Known(contact);
             view.Remove("department");
             view.Remove("level");
             if (owner != null)
             {
                 view["owned"] = Owns(owner, contact);
-            }
-            else if (string.IsNullOrEmpty((string)view["companyName"]) && view["companyId"] != null)
-            {
-                var company = Records("companies").FirstOrDefault(x => (long)x["companyId"] == (long)view["companyId"]);
-                view["companyName"] = company != null ? company["name"] : null;
             }
 
             return view;

@@ -150,6 +150,10 @@ public class ClientTests
             Assert.Equal(1001, finder.Find(new ContactIdentity { FirstName = "Alice", LastName = "Smith" }).ContactId);
             Assert.Null(finder.Find(new ContactIdentity { FirstName = "Alice" }));
             Assert.Null(finder.Find(new ContactIdentity { LastName = "Nobody" }));
+
+            // Data.com knows Carol White's company name only from her company.
+            var carol = new ContactInfo { ContactFirstName = "Carol", ContactLastName = "White", ContactCompanyName = "Acme Corporation" };
+            Assert.Equal(1003, finder.Find(DataComHelper.CreateContactIdentity(carol)).ContactId);
         }
     }
 
