@@ -173,19 +173,19 @@ namespace DataComService
         /// </summary>
         private JObject Search(string collection, string graveyardMember, NameValueCollection query, Func<JObject, JObject> known, Func<JObject, JObject> view)
         {
-            var matches = Records(collection).Where(x => query["includeGraveyard"] == "true" || !((bool?)x[graveyardMember] ?? false));
+            var matches = Records(collection).Where(x => query["includeGraveyard"] == "true" || !((bool?)x[graveyardMember] ?? false)).Select(x => Tuple.Create(x, known(x)));
             foreach (var key in query.AllKeys.Where(x => x != null && !mControlParameters.Contains(x)))
             {
                 string member;
                 member = mRecordMembers.TryGetValue(key, out member) ? member : key;
                 var alternatives = query[key].Split('|');
-                matches = matches.Where(x => known(x)[member] is JValue value && alternatives.Any(a => string.Equals(value.ToString(CultureInfo.InvariantCulture), a, StringComparison.OrdinalIgnoreCase)));
+                matches = matches.Where(x => x.Item2[member] is JValue value && alternatives.Any(a => string.Equals(value.ToString(CultureInfo.InvariantCulture), a, StringComparison.OrdinalIgnoreCase)));
             }
 
             var list = matches.ToList();
             var pageSize = int.Parse(query["pageSize"] ?? "0", CultureInfo.InvariantCulture);
             var page = list.Skip(int.Parse(query["offset"] ?? "0", CultureInfo.InvariantCulture)).Take(pageSize > 0 ? pageSize : list.Count);
-            return new JObject { ["totalHits"] = list.Count, [collection] = new JArray(page.Select(view)) };
+            return new JObject { ["totalHits"] = list.Count, [collection] = new JArray(page.Select(x => view(x.Item1))) };
         }
 
         /// <summary>
