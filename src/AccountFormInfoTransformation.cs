@@ -25,8 +25,7 @@ namespace CMS.DataCom
             "AccountGUID",
             "AccountLastModified",
             "AccountCreated",
-            "AccountGlobalAccountID",
-            "AccountStatusID"
+            "AccountGlobalAccountID"
         };
         
         /// <summary>
@@ -35,8 +34,8 @@ namespace CMS.DataCom
         /// <param name="formInfo">The form info to be transformed</param>
         public override void Execute(FormInfo formInfo)
         {
-            // Excluded fields must be removed before relabeling; AccountStatusID is excluded, so
-            // its case below never runs.
+            // Excluded fields are removed first, so the switch below only sees the fields that
+            // stay.
             TransformFormInfo(formInfo, mExcludedFieldNames);
             
             foreach (IFormItem item in formInfo.ItemsList)

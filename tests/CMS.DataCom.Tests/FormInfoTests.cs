@@ -31,7 +31,9 @@ public class FormInfoTests
     {
         var formInfo = DataComHelper.GetAccountFormInfo();
 
-        Assert.Null(formInfo.GetFormField("AccountStatusID"));
+        Assert.Null(formInfo.GetFormField("AccountID"));
+        Assert.Equal("{$om.accountstatus$}", formInfo.GetFormField("AccountStatusID").Caption);
+        Assert.Equal("accountstatusselector", formInfo.GetFormField("AccountStatusID").Settings["controlname"]);
         Assert.Equal("{$om.account.name$}", formInfo.GetFormField("AccountName").Caption);
         Assert.Same(formInfo.GetFormField("AccountStateID"), formInfo.GetFormField("AccountCountryID").Settings["DataCom.StateField"]);
     }
