@@ -224,9 +224,10 @@ namespace CMS.DataCom
         /// </summary>
         public void Restore(IDataContainer data)
         {
-            // Because LoadData ignores new data once Data is set, Restore only loads on the first
-            // call.
-            LoadData(data);
+            // LoadData ignores new data once Data is set, so the form is loaded again through the
+            // base, with its items built anew.
+            mItems.Clear();
+            base.LoadData(data);
         }
 
 

@@ -48,6 +48,16 @@ public class ContactPage : Page
     {
         dataComForm.Store();
     }
+
+    protected void btnMerge_Click(object sender, EventArgs e)
+    {
+        dataComForm.Merge();
+    }
+
+    protected void btnRestore_Click(object sender, EventArgs e)
+    {
+        dataComForm.Restore(Contact);
+    }
 }
 
 /// <summary>
@@ -60,6 +70,8 @@ public class ContactPageHost : MarshalByRefObject
 <html><body><form id=""form1"" runat=""server"">
 <cms:DataComForm ID=""dataComForm"" runat=""server"" MergeHint=""true"" BuyContactEnabled=""true"" />
 <asp:Button ID=""btnSave"" runat=""server"" Text=""Save"" OnClick=""btnSave_Click"" />
+<asp:Button ID=""btnMerge"" runat=""server"" Text=""Merge"" OnClick=""btnMerge_Click"" />
+<asp:Button ID=""btnRestore"" runat=""server"" Text=""Restore"" OnClick=""btnRestore_Click"" />
 </form></body></html>";
 
     public ContactPageHost()
@@ -188,6 +200,16 @@ public class DataComFormTests
         Assert.Equal(1, host.GetContactValue("ContactCountryID"));
         Assert.Equal(2, host.GetContactValue("ContactStateID"));
         Assert.Contains("value=\"Alicia\" name=\"dataComForm$ContactFirstName$txtText\"", html);
+
+        // Merged, the form shows the Data.com value; restored, the contact's own again.
+        fields = GetFormFields(html);
+        fields["btnMerge"] = "Merge";
+        html = host.Request(Encode(fields));
+        Assert.Contains("value=\"94105\" name=\"dataComForm$ContactZIP$txtText\"", html);
+        fields = GetFormFields(html);
+        fields["btnRestore"] = "Restore";
+        html = host.Request(Encode(fields));
+        Assert.Contains("value=\"10002\" name=\"dataComForm$ContactZIP$txtText\"", html);
 
         // Checked, the country and state come from Data.com.
         fields = GetFormFields(html);
