@@ -155,7 +155,7 @@ namespace CMS.DataCom
                 case FormFieldDataTypeEnum.LongText:
                     return attributeValue.Equals(ValidationHelper.GetString(value, String.Empty));
                 default:
-                    throw new Exception(string.Format("[DataComFormItem.CompareValues]: Invalid form field type.", field.DataType));
+                    throw new Exception(string.Format("[DataComFormItem.CompareValues]: Invalid form field type {0}.", field.DataType));
             }
         }
     }

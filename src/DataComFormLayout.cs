@@ -50,7 +50,7 @@ namespace CMS.DataCom
             AddControlToPanel(new LiteralControl("<table class='EditingFormTable'><tbody><tr><td class='EditingFormLabelCell'></td><td class='EditingFormValueCell' style='vertical-align:top'><h2>"));
             // Header for the column of local values; the next cell holds the directory values.
             AddControlToPanel(new LiteralControl(HTMLHelper.HTMLEncode(ResHelper.GetString("datacom.youhave"))));
-            AddControlToPanel(new LiteralControl("</td><td class='EditingFormDataComCell' style='vertical-align:top'>"));
+            AddControlToPanel(new LiteralControl("</h2></td><td class='EditingFormDataComCell' style='vertical-align:top'>"));
             
             if (mDataComForm.Entity != null)
             {
