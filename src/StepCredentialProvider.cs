@@ -45,8 +45,8 @@ namespace CMS.DataCom
         public NetworkCredential GetCredential()
         {
             var userName = ValidationHelper.GetString(mStepInfo.StepActionParameters.GetValue(DATACOMUSERNAME), "");
-            var encryptedPassword = EncryptionHelper.DecryptData(ValidationHelper.GetString(mStepInfo.StepActionParameters.GetValue(DATACOMPASSWORD), ""));
-            if (string.IsNullOrEmpty(userName) || string.IsNullOrEmpty(encryptedPassword))
+            var password = EncryptionHelper.DecryptData(ValidationHelper.GetString(mStepInfo.StepActionParameters.GetValue(DATACOMPASSWORD), ""));
+            if (string.IsNullOrEmpty(userName) || string.IsNullOrEmpty(password))
             {
                 return null;
             }
@@ -54,7 +54,7 @@ namespace CMS.DataCom
             return new NetworkCredential
                 {
                     UserName = userName,
-                    Password = encryptedPassword
+                    Password = password
                 };
         }
 
