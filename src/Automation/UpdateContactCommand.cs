@@ -179,12 +179,12 @@ namespace CMS.DataCom.Automation
                 object newValue = attributeMapper.GetFormFieldValue(attributeInfo, externalContact, formatter);
                 // The setting marks a country field and holds the paired state field; its value is
                 // a combined "country;state" string instead of a plain value.
-                FormFieldInfo countryAttributeInfo = attributeInfo.Settings["DataCom.StateField"] as FormFieldInfo;
-                if (countryAttributeInfo != null)
+                FormFieldInfo stateAttributeInfo = attributeInfo.Settings["DataCom.StateField"] as FormFieldInfo;
+                if (stateAttributeInfo != null)
                 {
                     // The field carrying the setting is passed first, as countryAttributeInfo, and
                     // the setting's value second, as stateAttributeInfo.
-                    UpdateContactCountry(contact, attributeInfo, countryAttributeInfo, newValue);
+                    UpdateContactCountry(contact, attributeInfo, stateAttributeInfo, newValue);
                 }
                 else
                 {
