@@ -76,8 +76,8 @@ namespace CMS.DataCom
                 ResourceId = string.Format("companies/{0}.json", companyId.ToString("D", CultureInfo.InvariantCulture)),
             };
 
-            var company = GetResource<CompanyList>(uri);
-            return company.Companies.SingleOrDefault(x => x.CompanyId == companyId);
+            var companies = GetResource<CompanyList>(uri);
+            return companies.Companies.SingleOrDefault(x => x.CompanyId == companyId);
         }
 
         /// <summary>
@@ -160,8 +160,8 @@ namespace CMS.DataCom
                 UserCredential = userCredential
             };
 
-            var contact = GetResource<ContactList>(uri);
-            return contact.Contacts.SingleOrDefault(x => x.ContactId == contactId);
+            var contacts = GetResource<ContactList>(uri);
+            return contacts.Contacts.SingleOrDefault(x => x.ContactId == contactId);
         }
 
         /// <summary>
@@ -229,8 +229,8 @@ namespace CMS.DataCom
                 BuyerIdentity = buyerIdentity
             };
 
-            var contact = GetResource<ContactList>(uri);
-            return contact.Contacts.SingleOrDefault(x => x.ContactId == contactId);
+            var contacts = GetResource<ContactList>(uri);
+            return contacts.Contacts.SingleOrDefault(x => x.ContactId == contactId);
         }
 
         /// <summary>
