@@ -59,8 +59,7 @@ namespace CMS.DataCom
                         filter = newFilter;
                         if (results.TotalHits == 1)
                         {
-                            var c = mProvider.GetCompany(results.Results[0].CompanyId);
-                            return c;
+                            return mProvider.GetCompany(results.Results[0].CompanyId);
                         }
 
                         // Multiple matches cannot be resolved
