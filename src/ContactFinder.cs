@@ -46,10 +46,10 @@ namespace CMS.DataCom
                 // The search function matched multiple contacts
                 // If the ContactIdentity did not have all attributes defined, these could be simply contact with the attributes undefined
                 // Therefore, the multiple satisfying contacts should be filtered using EqualsInExistingProperties
-                var contactsFoundInExistingProperies = results.Contacts.Where(x => identity.EqualsInExistingProperties((ContactIdentity)x)).ToList();
-                if (contactsFoundInExistingProperies.Count == 1)
+                var contactsFoundInExistingProperties = results.Contacts.Where(x => identity.EqualsInExistingProperties(x)).ToList();
+                if (contactsFoundInExistingProperties.Count == 1)
                 {
-                    return contactsFoundInExistingProperies.First();
+                    return contactsFoundInExistingProperties.First();
                 }
             }
 
