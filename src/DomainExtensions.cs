@@ -37,40 +37,40 @@ namespace CMS.DataCom
          // skipped and filled through its backing field below.
          foreach ( var property in typeof( Contact ).GetProperties().Where( x => x.CanWrite ) )
          {
-            var value1 = property.GetValue( contact, null );
-            var value2 = property.GetValue( otherContact, null );
+            var value = property.GetValue( contact, null );
+            var otherValue = property.GetValue( otherContact, null );
             // An empty string is treated as missing on both sides. This lets "" be replaced, and
             // stops "" from overwriting null.
-            if ( "".Equals( value1 ) )
+            if ( "".Equals( value ) )
             {
-               value1 = null;
+               value = null;
             }
-            if ( "".Equals( value2 ) )
+            if ( "".Equals( otherValue ) )
             {
-               value2 = null;
+               otherValue = null;
             }
-            if ( value1 == null && value2 != null )
+            if ( value == null && otherValue != null )
             {
-               property.SetValue( contact, value2, null );
+               property.SetValue( contact, otherValue, null );
             }
          }
          // GetFields returns public instance fields only, which here includes
          // lastModificationDateTimeText.
          foreach ( var field in typeof( Contact ).GetFields() )
          {
-            var value1 = field.GetValue( contact );
-            var value2 = field.GetValue( otherContact );
-            if ( "".Equals( value1 ) )
+            var value = field.GetValue( contact );
+            var otherValue = field.GetValue( otherContact );
+            if ( "".Equals( value ) )
             {
-               value1 = null;
+               value = null;
             }
-            if ( "".Equals( value2 ) )
+            if ( "".Equals( otherValue ) )
             {
-               value2 = null;
+               otherValue = null;
             }
-            if ( value1 == null && value2 != null )
+            if ( value == null && otherValue != null )
             {
-               field.SetValue( contact, value2 );
+               field.SetValue( contact, otherValue );
             }
          }
       }
