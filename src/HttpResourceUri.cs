@@ -85,7 +85,7 @@ namespace CMS.DataCom
             var builder = new StringBuilder();
             builder.Append(BaseUri).Append(ResourceId);
 
-            var q = false;
+            var hasQuery = false;
             foreach (var key in parameters.AllKeys)
             {
                 var filteredValues =
@@ -97,14 +97,14 @@ namespace CMS.DataCom
                 if (filteredValues.Length > 0)
                 {
                     var value = string.Join("|", filteredValues);
-                    if (q)
+                    if (hasQuery)
                     {
                         builder.Append("&");
                     }
                     else
                     {
                         builder.Append("?");
-                        q = true;
+                        hasQuery = true;
                     }
 
                     // data.com web service evaluates '(' and ')' characters
