@@ -159,11 +159,11 @@ namespace CMS.DataCom.Automation
         {
             // The enum member name becomes part of the resource key, e.g. InsufficientCredit gives
             // "datacom.automation.errors.InsufficientCredit".
-            string controlResultName = Enum.GetName(result.GetType(), result);
+            string resultName = Enum.GetName(result.GetType(), result);
             
-            string key = string.Format("datacom.automation.errors.{0}", controlResultName);
+            string key = string.Format("datacom.automation.errors.{0}", resultName);
             // Used when no localized text exists, so the result name is still visible in the log.
-            string defaultValue = string.Format("Your request could not be completed [{0}].", controlResultName);
+            string defaultValue = string.Format("Your request could not be completed [{0}].", resultName);
 
             return ResHelper.GetAPIString(key, defaultValue);
         }
