@@ -44,7 +44,7 @@ namespace CMS.DataCom
       /// </summary>
       public bool SupportsDependentStateField
       {
-         // Only EntityCountryAttributeMapper sets this to true among the mappers shown.
+         // Only EntityCountryAttributeMapper sets this to true.
          get
          {
             return mSupportsDependentStateField;
